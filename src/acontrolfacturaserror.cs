@@ -534,4 +534,60 @@ namespace GeneXus.Programs {
       private SdtMailMensaje AV9MailMensaje ;
    }
 
+   /// <summary>
+   /// The cursors of acontrolfacturaserror, numbered as it runs them.
+   /// </summary>
+   public class acontrolfacturaserror__default : IDataStoreHelper
+   {
+      // Today's invoices of a company that are not yet marked "E".
+      private const string FEFacturaDelDia = "SELECT EmpresaId, FEFinInterfase, FEFacturaEsExterna, FECabEstadoFactura, FECabTmstFirma, FECabId, FEFechaAlta FROM FEFactura WHERE EmpresaId = $1 AND FEFechaAlta = $2 AND (FEFinInterfase IS NULL OR FEFinInterfase <> 'E')";
+
+      public string getSql( int cursor )
+      {
+         switch ( cursor )
+         {
+            case 0 :
+               return "SELECT EmpresaId, EmpresaCorreo FROM Empresa ORDER BY EmpresaId";
+            case 1 :
+               return FEFacturaDelDia + " AND FECabEstadoFactura = 'BE' ORDER BY FECabId";
+            case 3 :
+               return FEFacturaDelDia + " AND FECabEstadoFactura = 'BS' ORDER BY FECabId";
+            case 5 :
+               return FEFacturaDelDia + " AND FECabTmstFirma IS NULL ORDER BY FECabId";
+            default :
+               return "UPDATE FEFactura SET FEFinInterfase = $1 WHERE EmpresaId = $2 AND FEFechaAlta = $3 AND FECabId = $4";
+         }
+      }
+
+      public Object[] getParameters( int cursor, Object[] parms )
+      {
+         if ( cursor == 2 || cursor == 4 || cursor == 6 )
+         {
+            // The update writes a null FEFinInterfase when its null flag is set.
+            return new Object[] {((bool)parms[0]) ? null : parms[1], parms[2], parms[3], parms[4]};
+         }
+         return parms;
+      }
+
+      public void getResults( int cursor, Object[] row, Object[] buf )
+      {
+         ((long[]) buf[0])[0] = (long)row[0];
+         if ( cursor == 0 )
+         {
+            ((string[]) buf[1])[0] = Convert.ToString(row[1]);
+            return;
+         }
+         ((string[]) buf[1])[0] = Convert.ToString(row[1]);
+         ((bool[]) buf[2])[0] = (row[1] is DBNull);
+         ((short[]) buf[3])[0] = ((row[2] is DBNull) ? (short)0 : (short)row[2]);
+         ((bool[]) buf[4])[0] = (row[2] is DBNull);
+         ((string[]) buf[5])[0] = Convert.ToString(row[3]);
+         ((bool[]) buf[6])[0] = (row[3] is DBNull);
+         ((DateTime[]) buf[7])[0] = ((row[4] is DBNull) ? DateTime.MinValue : (DateTime)row[4]);
+         ((bool[]) buf[8])[0] = (row[4] is DBNull);
+         ((long[]) buf[9])[0] = (long)row[5];
+         ((DateTime[]) buf[10])[0] = ((DateOnly)row[6]).ToDateTime(TimeOnly.MinValue);
+      }
+   }
+
 }
