@@ -5,7 +5,7 @@ set -e
 cd "$(dirname "$0")"
 if ! command -v pg_ctlcluster >/dev/null; then
    apt-get update
-   apt-get install -y postgresql
+   DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql
 fi
 read -r version cluster _ status _ < <(pg_lsclusters -h | head -n 1)
 [ "$status" = online ] || pg_ctlcluster "$version" "$cluster" start

@@ -117,7 +117,7 @@ public class ControlFacturasErrorTests
    }
 
    [Fact]
-   public void ASubmittedRunReturnsAtOnceAndQueuesTheMailsInTheBackground()
+   public void ASubmittedRunQueuesTheMailsInTheBackground()
    {
       Empresa(1, "a@uno", "r1@uno");
       Factura(1, Today, 10, "BS", true);
