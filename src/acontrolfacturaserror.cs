@@ -572,12 +572,11 @@ namespace GeneXus.Programs {
       public void getResults( int cursor, Object[] row, Object[] buf )
       {
          ((long[]) buf[0])[0] = (long)row[0];
+         ((string[]) buf[1])[0] = Convert.ToString(row[1]);
          if ( cursor == 0 )
          {
-            ((string[]) buf[1])[0] = Convert.ToString(row[1]);
             return;
          }
-         ((string[]) buf[1])[0] = Convert.ToString(row[1]);
          ((bool[]) buf[2])[0] = (row[1] is DBNull);
          ((short[]) buf[3])[0] = ((row[2] is DBNull) ? (short)0 : (short)row[2]);
          ((bool[]) buf[4])[0] = (row[2] is DBNull);
