@@ -148,11 +148,11 @@ namespace GeneXus.Programs {
                n102FECabTmstFirma = P006U3_n102FECabTmstFirma[0];
                A3FECabId = P006U3_A3FECabId[0];
                A2FEFechaAlta = P006U3_A2FEFechaAlta[0];
-               AV18mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0)) + " DGI RECHAZO COMPROBANTE ", 0);
+               AV18mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0)) + " DGI RECHAZO COMPROBANTE ", 0);
                // The subject uses the untrimmed Str(…,15,0), which is right-aligned in 15
                // characters. For example, id 42 appears after 13 spaces in the subject but as
                // plain "42" in the body.
-               AV10asunto.Add("ERROR FACTURA CON FECABID =  : " + StringUtil.Str( (decimal)(A3FECabId), 15, 0) + " DGI RECHAZO COMPROBANTE ", 0);
+               AV10asunto.Add("ERROR FACTURA CON FECABID =  : " + StringUtil.Str( A3FECabId, 15, 0) + " DGI RECHAZO COMPROBANTE ", 0);
                // Setting the null flag to false makes the update write "E" rather than a null.
                A344FEFinInterfase = "E";
                n344FEFinInterfase = false;
@@ -181,8 +181,8 @@ namespace GeneXus.Programs {
                n102FECabTmstFirma = P006U5_n102FECabTmstFirma[0];
                A3FECabId = P006U5_A3FECabId[0];
                A2FEFechaAlta = P006U5_A2FEFechaAlta[0];
-               AV18mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0)) + " SE RECHAZO SOBRE POR PARTE DE DGI  ", 0);
-               AV10asunto.Add("ERROR FACTURA CON FECABID =  : " + StringUtil.Str( (decimal)(A3FECabId), 15, 0) + " SE RECHAZO SOBRE POR PARTE DE DGI  ", 0);
+               AV18mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0)) + " SE RECHAZO SOBRE POR PARTE DE DGI  ", 0);
+               AV10asunto.Add("ERROR FACTURA CON FECABID =  : " + StringUtil.Str( A3FECabId, 15, 0) + " SE RECHAZO SOBRE POR PARTE DE DGI  ", 0);
                A344FEFinInterfase = "E";
                n344FEFinInterfase = false;
                /* Using cursor P006U6 */
@@ -207,8 +207,8 @@ namespace GeneXus.Programs {
                n102FECabTmstFirma = P006U7_n102FECabTmstFirma[0];
                A3FECabId = P006U7_A3FECabId[0];
                A2FEFechaAlta = P006U7_A2FEFechaAlta[0];
-               AV18mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0)) + " SE GENERO ERROR AL FIRMAR ", 0);
-               AV10asunto.Add("ERROR FACTURA CON FECABID =  : " + StringUtil.Str( (decimal)(A3FECabId), 15, 0) + " SE GENERO ERROR AL FIRMAR ", 0);
+               AV18mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0)) + " SE GENERO ERROR AL FIRMAR ", 0);
+               AV10asunto.Add("ERROR FACTURA CON FECABID =  : " + StringUtil.Str( A3FECabId, 15, 0) + " SE GENERO ERROR AL FIRMAR ", 0);
                A344FEFinInterfase = "E";
                n344FEFinInterfase = false;
                /* Using cursor P006U8 */
@@ -279,8 +279,8 @@ namespace GeneXus.Programs {
                   AV9MailMensaje.gxTpr_Mailmensajeid = GXt_int1;
                   AV9MailMensaje.gxTpr_Mailmensajefrom = AV16EmpresaCorreo;
                   AV9MailMensaje.gxTpr_Mailmensajeto = AV13destinatario;
-                  AV9MailMensaje.gxTpr_Mailmensajefechahoraenvio = (DateTime)(DateTime.MinValue);
-                  AV9MailMensaje.gxTpr_Mailmensajefechahorarecepcion = (DateTime)(DateTime.MinValue);
+                  AV9MailMensaje.gxTpr_Mailmensajefechahoraenvio = DateTime.MinValue;
+                  AV9MailMensaje.gxTpr_Mailmensajefechahorarecepcion = DateTime.MinValue;
                   AV9MailMensaje.gxTpr_Mailmensajeentradasalida = "S";
                   AV9MailMensaje.gxTpr_Mailmensajeprocesado = 0;
                   // The guard stops either collection from being indexed past its end. When they
@@ -307,8 +307,8 @@ namespace GeneXus.Programs {
                      AV9MailMensaje.gxTpr_Mailmensajeid = GXt_int1;
                      AV9MailMensaje.gxTpr_Mailmensajefrom = AV16EmpresaCorreo;
                      AV9MailMensaje.gxTpr_Mailmensajeto = AV14destinatario2;
-                     AV9MailMensaje.gxTpr_Mailmensajefechahoraenvio = (DateTime)(DateTime.MinValue);
-                     AV9MailMensaje.gxTpr_Mailmensajefechahorarecepcion = (DateTime)(DateTime.MinValue);
+                     AV9MailMensaje.gxTpr_Mailmensajefechahoraenvio = DateTime.MinValue;
+                     AV9MailMensaje.gxTpr_Mailmensajefechahorarecepcion = DateTime.MinValue;
                      AV9MailMensaje.gxTpr_Mailmensajeentradasalida = "S";
                      AV9MailMensaje.gxTpr_Mailmensajeprocesado = 0;
                      if ( AV10asunto.Count >= AV17i && AV18mensaje.Count >= AV17i )
@@ -331,8 +331,8 @@ namespace GeneXus.Programs {
                      AV9MailMensaje.gxTpr_Mailmensajeid = GXt_int1;
                      AV9MailMensaje.gxTpr_Mailmensajefrom = AV16EmpresaCorreo;
                      AV9MailMensaje.gxTpr_Mailmensajeto = AV15destinatario3;
-                     AV9MailMensaje.gxTpr_Mailmensajefechahoraenvio = (DateTime)(DateTime.MinValue);
-                     AV9MailMensaje.gxTpr_Mailmensajefechahorarecepcion = (DateTime)(DateTime.MinValue);
+                     AV9MailMensaje.gxTpr_Mailmensajefechahoraenvio = DateTime.MinValue;
+                     AV9MailMensaje.gxTpr_Mailmensajefechahorarecepcion = DateTime.MinValue;
                      AV9MailMensaje.gxTpr_Mailmensajeentradasalida = "S";
                      AV9MailMensaje.gxTpr_Mailmensajeprocesado = 0;
                      if ( AV10asunto.Count >= AV17i && AV18mensaje.Count >= AV17i )
@@ -398,7 +398,7 @@ namespace GeneXus.Programs {
          P006U3_A2FEFechaAlta = new DateTime[] {DateTime.MinValue} ;
          A344FEFinInterfase = "";
          A103FECabEstadoFactura = "";
-         A102FECabTmstFirma = (DateTime)(DateTime.MinValue);
+         A102FECabTmstFirma = DateTime.MinValue;
          A2FEFechaAlta = DateTime.MinValue;
          P006U5_A1EmpresaId = new long[1] ;
          P006U5_A344FEFinInterfase = new string[] {""} ;
