@@ -263,7 +263,6 @@ namespace GeneXus.Programs {
                   }
                }
             }
-            AV20MensajeDesde = (short)(AV18mensaje.Count);
             AV17i = 1;
             // One pass per message. Each pass saves up to three mail rows, one per recipient.
             while ( AV17i <= AV18mensaje.Count )
@@ -272,7 +271,6 @@ namespace GeneXus.Programs {
                {
                   AV9MailMensaje = new SdtMailMensaje(context);
                   AV9MailMensaje.gxTpr_Empresaid = A1EmpresaId;
-                  GXt_int1 = 0;
                   // A fresh id is fetched for every saved row. Each recipient's copy needs its own
                   // id, so this call is repeated before every Save.
                   new prcgetnextmailmensajeid(context ).execute(  A1EmpresaId, out  GXt_int1) ;
@@ -302,7 +300,6 @@ namespace GeneXus.Programs {
                   {
                      AV9MailMensaje = new SdtMailMensaje(context);
                      AV9MailMensaje.gxTpr_Empresaid = A1EmpresaId;
-                     GXt_int1 = 0;
                      new prcgetnextmailmensajeid(context ).execute(  A1EmpresaId, out  GXt_int1) ;
                      AV9MailMensaje.gxTpr_Mailmensajeid = GXt_int1;
                      AV9MailMensaje.gxTpr_Mailmensajefrom = AV16EmpresaCorreo;
@@ -326,7 +323,6 @@ namespace GeneXus.Programs {
                   {
                      AV9MailMensaje = new SdtMailMensaje(context);
                      AV9MailMensaje.gxTpr_Empresaid = A1EmpresaId;
-                     GXt_int1 = 0;
                      new prcgetnextmailmensajeid(context ).execute(  A1EmpresaId, out  GXt_int1) ;
                      AV9MailMensaje.gxTpr_Mailmensajeid = GXt_int1;
                      AV9MailMensaje.gxTpr_Mailmensajefrom = AV16EmpresaCorreo;
@@ -378,7 +374,6 @@ namespace GeneXus.Programs {
       public override void initialize( )
       {
          AV29Pgmname = "";
-         scmdbuf = "";
          P006U2_A1EmpresaId = new long[1] ;
          P006U2_A174EmpresaCorreo = new string[] {""} ;
          A174EmpresaCorreo = "";
@@ -460,20 +455,16 @@ namespace GeneXus.Programs {
          Gx_date = DateTimeUtil.Today( context);
          /* GeneXus formulas. */
          AV29Pgmname = "AControlFacturasError";
-         Gx_date = DateTimeUtil.Today( context);
-         AV29Pgmname = "AControlFacturasError";
          context.Gx_err = 0;
       }
 
       private short A310FEFacturaEsExterna ;
       private short AV26unicoMail ;
       private short AV17i ;
-      private short AV20MensajeDesde ;
       private long A1EmpresaId ;
       private long A3FECabId ;
       private long GXt_int1 ;
       private string AV29Pgmname ;
-      private string scmdbuf ;
       private string A344FEFinInterfase ;
       private string A103FECabEstadoFactura ;
       private DateTime A102FECabTmstFirma ;
