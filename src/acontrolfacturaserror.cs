@@ -131,9 +131,7 @@ namespace GeneXus.Programs {
             // New, empty collections for each company, so earlier companies' warnings are never
             // carried over.
             AV18mensaje = new GxSimpleCollection();
-            AV18mensaje.Clear();
             AV10asunto = new GxSimpleCollection();
-            AV10asunto.Clear();
             /* Using cursor P006U3 */
             pr_default.execute(1, new Object[] {A1EmpresaId, Gx_date});
             while ( (pr_default.getStatus(1) != 101) )
@@ -248,18 +246,13 @@ namespace GeneXus.Programs {
                      AV17i = (short)(AV17i+1);
                   }
                   AV18mensaje = new GxSimpleCollection();
-                  AV18mensaje.Clear();
                   AV18mensaje.Add(AV19mensajeConcatenado, 0);
                   // A single warning keeps its own subject. Two or more get the generic subject,
                   // so subject and body each hold exactly one item.
                   if ( AV10asunto.Count != 1 )
                   {
                      AV10asunto = new GxSimpleCollection();
-                     AV10asunto.Clear();
                      AV10asunto.Add("Advertencias o Errores Varios - Facturación Electrónica", 0);
-                  }
-                  else
-                  {
                   }
                }
             }
