@@ -9,7 +9,6 @@ namespace GeneXus.Utils
    {
       int Count { get; }
       void Add( Object item, int index );
-      void Clear( );
       Object Item( int index );
    }
 
