@@ -1,15 +1,11 @@
-using GeneXus;
 using System;
 using System.Collections;
 using System.Threading;
-using System.Xml.Serialization;
 using GeneXus.Application;
 using GeneXus.Configuration;
-using GeneXus.Cryptography;
 using GeneXus.Data;
 using GeneXus.Data.NTier;
 using GeneXus.Procedure;
-using GeneXus.Reorg;
 using GeneXus.Utils;
 namespace GeneXus.Programs {
    /// <summary>
